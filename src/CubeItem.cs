@@ -5,6 +5,7 @@ using System;
 using AndrewBox.Comp;
 using AndrewBox.Pool;
 using AndrewBox.Util;
+using PhysicsLayer;
 /// <summary>
 /// 创建的cube
 /// </summary>

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using PhysicsLayer;
 
 /// <summary>
 /// 四个角的是CubeObj..只做碰撞检测

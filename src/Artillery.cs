@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 炮台
+/// </summary>
+public class Artillery : MonoBehaviour
+{
+}

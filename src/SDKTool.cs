@@ -1,0 +1,20 @@
+using Firebase.Analytics;
+using UnityEngine;
+
+/// <summary>
+/// 打点统计
+/// </summary>
+public class SDKTool : MonoBehaviour
+{
+	public static SDKTool _instan;
+
+	private void Awake()
+	{
+		_instan = this;
+	}
+
+	public void FirebaseStatistics(int id)
+	{
+		FirebaseAnalytics.LogEvent("statistics", "id", id);
+	}
+}
