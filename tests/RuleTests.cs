@@ -7,7 +7,9 @@ public class RuleTests : Scene
 	[Theory]
 	[InlineData(0.29f, 0)]
 	[InlineData(0.3f, 1)]
+	[InlineData(0.49f, 1)]
 	[InlineData(0.5f, 2)]
+	[InlineData(0.98f, 2)]
 	[InlineData(0.99f, 3)]
 	public void StarsAtEachThreshold(float progress, int stars)
 	{
