@@ -83,8 +83,7 @@ public class CoinPool : BaseBehavior {
 		coinPool.transform.localScale = scale;
 		obj.transform.localScale = scale2;
 		obj.transform.position = startPos;
-		// All-zero quaternion components, not the identity rotation.
-		obj.transform.rotation = new Quaternion (0f, 0f, 0f, 0f);
+		obj.transform.rotation = Quaternion.identity;
 
 		if (hide) {
 			coinList2.Add(obj);
@@ -96,8 +95,7 @@ public class CoinPool : BaseBehavior {
 
 			var isScaleCoin = false;
 			var targetPos = this.transform;
-			// Without a RunIngLayer the coins fly to this object's transform; the completion
-			// callback, however, still writes to RunIngLayer's text.
+			// Without a RunIngLayer the coins fly to this object's transform.
 			if (RunIngLayer._instance != null) {
 				targetPos = RunIngLayer._instance.coinPos;
 				obj.transform.parent = targetPos;
@@ -127,7 +125,7 @@ public class CoinPool : BaseBehavior {
 			arrPos[0] = obj.transform.position;
 			arrPos[1] = (obj.transform.position - new Vector3(arr[index1], arr[index2], 0f));
 			arrPos[2] = targetPos.position;
-			// Endless spin, 720 degrees per second; it keeps running after the coin is restored.
+			// Endless spin, 720 degrees per second; killed when the coin is restored.
 			Tween t = obj.transform.DORotate(new Vector3(0f,720f,0f),1f,RotateMode.FastBeyond360).SetLoops(-1);
 			Tweener tweenPath = obj.transform.DOPath (arrPos, 1f, PathType.CatmullRom,PathMode.Full3D);
 			tweenPath.OnComplete (() => {
@@ -144,12 +142,15 @@ public class CoinPool : BaseBehavior {
 						if (isAdd) {
 							MonoSingleton<UIMgr>.Instance.getCoinNum++;
 						}
+						if (RunIngLayer._instance != null) {
 						RunIngLayer._instance.getCoinNum.text = MonoSingleton<UIMgr>.Instance.getCoinNum.ToString ();
+					}
 					});
 				}
 				obj.transform.parent        = null;
 				obj.transform.localScale    = new Vector3 (1f, 1f, 1f);
-				obj.transform.localRotation = new Quaternion (0f, 0f, 0f, 0f);
+				t.Kill ();
+				obj.transform.localRotation = Quaternion.identity;
 				obj.restore ();
 				coinList.Remove (obj);
 				

@@ -255,8 +255,12 @@ public class UIMgr : MonoSingleton<UIMgr>
 			}
 			return;
 		}
-		// FindIndex returns -1 when the dialog is not showing, and the indexer then throws.
+		// A dialog that is not showing is left as it is.
 		int num = _showDlgs.FindIndex((BaseDlg obj) => obj.id == id);
+		if (num < 0)
+		{
+			return;
+		}
 		BaseDlg baseDlg2 = _showDlgs[num];
 		_showDlgs[num].OnHide();
 		_showDlgs.RemoveAt(num);

@@ -45,7 +45,7 @@ public class JobTests : Scene
 		UI.ShowDlg(DlgId.DlgSet);
 		UI.DelDlg(DlgId.DlgSet);
 		Assert.False(UI.IsShowDlg());
-		Assert.ThrowsAny<System.ArgumentOutOfRangeException>(() => UI.DelDlg(DlgId.DlgSet));
+		UI.DelDlg(DlgId.DlgSet);
 
 		UI.ShowLayer(LayerId.LayerRunIng);
 		RunIngLayer hud = UI.GetLayer<RunIngLayer>(LayerId.LayerRunIng);
@@ -281,6 +281,8 @@ public class JobTests : Scene
 		Assert.Equal("1", Hud.getCoinNum.text);
 		Assert.Empty(Active<CoinItem>());
 		Assert.Equal(50, pool.GetComponentsInChildren<CoinItem>(true).Length);
+		Wait(0.5f);
+		Assert.Equal(1f, coin.transform.rotation.w, 3);
 	}
 
 	[Fact]
