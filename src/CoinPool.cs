@@ -143,8 +143,8 @@ public class CoinPool : BaseBehavior {
 							MonoSingleton<UIMgr>.Instance.getCoinNum++;
 						}
 						if (RunIngLayer._instance != null) {
-						RunIngLayer._instance.getCoinNum.text = MonoSingleton<UIMgr>.Instance.getCoinNum.ToString ();
-					}
+							RunIngLayer._instance.getCoinNum.text = MonoSingleton<UIMgr>.Instance.getCoinNum.ToString ();
+						}
 					});
 				}
 				obj.transform.parent        = null;
