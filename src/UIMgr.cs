@@ -70,11 +70,11 @@ public class UIMgr : MonoSingleton<UIMgr>
 		// shows as "2.5K". A value of exactly 1000 prints in full.
 		if(coinNum > 1000)
         {
-			int x = (int)coinNum / 1000;
+			int thousands = coinNum / 1000;
 			
-			int y = (int)coinNum % 1000 / 100;
-			_coinNumShow.text = x + "." + y + "K";
-			_resultCoinNum.text = x + "." + y + "K";
+			int hundreds = coinNum % 1000 / 100;
+			_coinNumShow.text = thousands + "." + hundreds + "K";
+			_resultCoinNum.text = thousands + "." + hundreds + "K";
 		}
 		else
         {
@@ -154,7 +154,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 		}
 		if (_layerDic.ContainsKey(id))
 		{
-			BaseLayer baseLayer = UnityEngine.Object.Instantiate(_layerDic[id], _layerRoot).GetComponent<BaseLayer>();
+			BaseLayer baseLayer = Instantiate(_layerDic[id], _layerRoot).GetComponent<BaseLayer>();
 			_layers.Add(id, baseLayer);
 			baseLayer.transform.SetParent(_layerRoot);
 			baseLayer.OnShow(obj);
@@ -171,7 +171,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 			if (destroy)
 			{
 				_layers.Remove(_showLayer.id);
-				UnityEngine.Object.Destroy(_showLayer.gameObject);
+				Destroy(_showLayer.gameObject);
 			}
 			_showLayer = null;
 			return;
@@ -185,7 +185,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 			_layers[id].OnHide();
 			if (destroy)
 			{
-				UnityEngine.Object.Destroy(_layers[id].gameObject);
+				Destroy(_layers[id].gameObject);
 				_layers.Remove(id);
 			}
 		}
@@ -210,7 +210,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 		}
 		if (_dlgDic.ContainsKey(id))
 		{
-			BaseDlg baseDlg = UnityEngine.Object.Instantiate(_dlgDic[id], _dlgRoot).GetComponent<BaseDlg>();
+			BaseDlg baseDlg = Instantiate(_dlgDic[id], _dlgRoot).GetComponent<BaseDlg>();
 			baseDlg.transform.SetParent(_dlgRoot);
 			_dlgs.Add(id, baseDlg);
 			baseDlg.OnShow(obj);
@@ -249,24 +249,24 @@ public class UIMgr : MonoSingleton<UIMgr>
 				baseDlg.OnHide();
 				if (destroy)
 				{
-					UnityEngine.Object.Destroy(baseDlg.gameObject);
+					Destroy(baseDlg.gameObject);
 					_dlgs.Remove(baseDlg.id);
 				}
 			}
 			return;
 		}
 		// A dialog that is not showing is left as it is.
-		int num = _showDlgs.FindIndex((BaseDlg obj) => obj.id == id);
-		if (num < 0)
+		int index = _showDlgs.FindIndex((BaseDlg obj) => obj.id == id);
+		if (index < 0)
 		{
 			return;
 		}
-		BaseDlg baseDlg2 = _showDlgs[num];
-		_showDlgs[num].OnHide();
-		_showDlgs.RemoveAt(num);
+		BaseDlg shownDlg = _showDlgs[index];
+		shownDlg.OnHide();
+		_showDlgs.RemoveAt(index);
 		if (destroy)
 		{
-			UnityEngine.Object.Destroy(baseDlg2.gameObject);
+			Destroy(shownDlg.gameObject);
 			_dlgs.Remove(id);
 		}
 	}
@@ -287,7 +287,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 	public T GetDlg<T>(DlgId id) where T : BaseDlg
 	{
 		BaseDlg baseDlg = _showDlgs.Find((BaseDlg item) => item.id == id);
-		if (!(baseDlg == null))
+		if (baseDlg != null)
 		{
 			return baseDlg as T;
 		}
@@ -370,11 +370,11 @@ public class UIMgr : MonoSingleton<UIMgr>
 		coinNum += num;
 		if (coinNum > 1000)
 		{
-			int x = (int)coinNum / 1000;
+			int thousands = coinNum / 1000;
 
-			int y = (int)coinNum % 1000 / 100;
-			_coinNumShow.text = x + "." + y + "K";
-			_resultCoinNum.text = x + "." + y + "K";
+			int hundreds = coinNum % 1000 / 100;
+			_coinNumShow.text = thousands + "." + hundreds + "K";
+			_resultCoinNum.text = thousands + "." + hundreds + "K";
 		}
 		else
 		{
