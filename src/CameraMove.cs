@@ -24,14 +24,14 @@ public class CameraMove : MonoBehaviour
     void Start()
     {
         _isShake = false;
-        _currentPosition = MonoSingleton<Player>.Instance.mainCameraV3;
+        _currentPosition = Player.Instance.mainCameraV3;
         // Random.Range with int arguments excludes the maximum, so Range(5, 6) always yields 5.
         _shakeCount = UnityEngine.Random.Range (5, 6);
     }
 
 	public void Init(){
 		_isShake = false;
-		this.transform.localPosition = MonoSingleton<Player>.Instance.mainCameraV3;
+		this.transform.localPosition = Player.Instance.mainCameraV3;
 		_currentPosition = this.transform.localPosition;
 		_shakeCount = UnityEngine.Random.Range (5, 6);
 	}

@@ -116,14 +116,14 @@ public class ChangeWaterColor : MonoBehaviour
 
 		//红蓝夹杂
 		RenderSettings.fogColor                      = fogColorList[id1];
-		MonoSingleton<Player>.Instance.cubeWaterCamera.backgroundColor = fogColorList [id1];          //在此添加背景颜色.
+		Player.Instance.cubeWaterCamera.backgroundColor = fogColorList [id1];          //在此添加背景颜色.
 
         // Reset here so a later ChangeColor call only fires again after something sets changeColor
         // back to true.
         changeColor = false;
 
 		//做石头的颜色变化
-		StartCoroutine(MonoSingleton<Stone>.Instance.ChangeStone());
+		StartCoroutine(Stone.Instance.ChangeStone());
     }
 
     /// <summary>
@@ -140,8 +140,8 @@ public class ChangeWaterColor : MonoBehaviour
         }
         else
         {
-            transform.position = new Vector3(MonoSingleton<Player>.Instance.hangMu.endPoint.position.x, 0f, MonoSingleton<Player>.Instance.hangMu.endPoint.position.z);
-            transform.rotation = MonoSingleton<Player>.Instance.hangMu.endPoint.rotation;
+            transform.position = new Vector3(Player.Instance.hangMu.endPoint.position.x, 0f, Player.Instance.hangMu.endPoint.position.z);
+            transform.rotation = Player.Instance.hangMu.endPoint.rotation;
         }
     }
 }

@@ -140,10 +140,10 @@ public class CoinPool : BaseBehavior {
 						isScaleCoin = false;
 						// isAdd false animates a coin without adding it to the score.
 						if (isAdd) {
-							MonoSingleton<UIMgr>.Instance.getCoinNum++;
+							UIMgr.Instance.getCoinNum++;
 						}
 						if (RunIngLayer._instance != null) {
-							RunIngLayer._instance.getCoinNum.text = MonoSingleton<UIMgr>.Instance.getCoinNum.ToString ();
+							RunIngLayer._instance.getCoinNum.text = UIMgr.Instance.getCoinNum.ToString ();
 						}
 					});
 				}

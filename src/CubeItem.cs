@@ -179,11 +179,11 @@ public class CubeItem : Pooled_BehaviorUnit
         }
         // Coins only appear during the countdown phase and only for cubes that were not
         // auto-removed.
-        if (MonoSingleton<Player>.Instance.countDownBool)
+        if (Player.Instance.countDownBool)
         {
             if(!isNoCreate)
             {
-                MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.Coin);
+                SoundManager.Instance.Play(Enums.SoundId.Coin);
                 // Three loops of two calls: 6 coins fly, but only 3 of them add to the score.
                 for (int i = 0; i < 3; i++)
                 {

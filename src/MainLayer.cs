@@ -20,7 +20,7 @@ public class MainLayer : BaseLayer
 		// 从结算界面再来时, 按钮音效已经播过了
 		if (!again)
 		{
-			MonoSingleton<SoundManager>.Instance.Play(SoundId.Btn);
+			SoundManager.Instance.Play(SoundId.Btn);
 		}
 		CubePool._instance.CreateColumn(1);
 	}

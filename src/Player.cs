@@ -70,7 +70,7 @@ public class Player : MonoSingleton<Player>
 		CameraMove._instance.Init();
 		if (reborn)
 		{
-			MonoSingleton<UIMgr>.Instance.rebornNum = 1;
+			UIMgr.Instance.rebornNum = 1;
 		}
 	}
 }

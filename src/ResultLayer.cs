@@ -59,7 +59,7 @@ public class ResultLayer : BaseLayer
     private void OnEnable()
     {
         TeachUIshow.SetActive(false);
-        MonoSingleton<UserData>.Instance.isBoss = false;
+        UserData.Instance.isBoss = false;
         AppData.Instance.teachTimes++;
         BackMainBtn.enabled = true;
         RestartBtn.enabled = true;
@@ -77,28 +77,28 @@ public class ResultLayer : BaseLayer
         _Lv_pos.localPosition = Vector3.zero;
 
         // 获得的金币
-        MonoSingleton<UIMgr>.Instance.ChangeCoinNum(MonoSingleton<UIMgr>.Instance.getCoinNum);
+        UIMgr.Instance.ChangeCoinNum(UIMgr.Instance.getCoinNum);
         // Splits the round's coins into three digit labels, e.g. 357 gives 3, 5 and 7. Only three
         // digits are shown, so 1234 shows 12 in the hundreds label.
-        int num_baiwei_int = MonoSingleton<UIMgr>.Instance.getCoinNum / 100;
-        int num_shiwei_int = (MonoSingleton<UIMgr>.Instance.getCoinNum % 100) / 10; ;
-        int num_gewei_int = MonoSingleton<UIMgr>.Instance.getCoinNum % 10;
+        int num_baiwei_int = UIMgr.Instance.getCoinNum / 100;
+        int num_shiwei_int = (UIMgr.Instance.getCoinNum % 100) / 10; ;
+        int num_gewei_int = UIMgr.Instance.getCoinNum % 10;
         num_baiwei.text = (num_baiwei_int).ToString();
         num_shiwei.text = (num_shiwei_int).ToString();
         num_gewei.text = (num_gewei_int).ToString();
         // Clears the round's coin count after it is shown and added, so opening this screen again
         // does not add it twice.
-        MonoSingleton<UIMgr>.Instance.getCoinNum = 0;
+        UIMgr.Instance.getCoinNum = 0;
 
         fireUI.RefreshLv();
         failed.SetActive(false);
         scusses.SetActive(false);
 
 
-        value = MonoSingleton<UIMgr>.Instance.sliderValue;
+        value = UIMgr.Instance.sliderValue;
         // The progress value is consumed here and reset, so a later showing starts from zero
         // unless the game sets it again.
-        MonoSingleton<UIMgr>.Instance.sliderValue = 0f;
+        UIMgr.Instance.sliderValue = 0f;
         resultSlider.value = value;
         
         // Indexes sliderStars with the stars count, so sliderStars needs at least as many entries
@@ -344,7 +344,7 @@ public class ResultLayer : BaseLayer
         // once, only when at least one star is earned.
         if (value >= 0.3f)
         {
-            MonoSingleton<SoundManager>.Instance.Play(SoundId.Star);
+            SoundManager.Instance.Play(SoundId.Star);
             stars[0].SetActive(true);
             sliderStars[0].SetActive(true);
 
@@ -366,17 +366,17 @@ public class ResultLayer : BaseLayer
     public override void OnShow(object obj)
     {
         base.OnShow(obj);
-        MonoSingleton<Player>.Instance.isDeath = true;
-        MonoSingleton<Player>.Instance.gogo = false;
+        Player.Instance.isDeath = true;
+        Player.Instance.gogo = false;
         // Gravity is set stronger than the default of about -9.81 before the scene is reset for
         // the next round.
         Physics.gravity = new Vector3(0, -39.8f, 0);
-        MonoSingleton<SelfDestruction>.Instance.Initialize();
+        SelfDestruction.Instance.Initialize();
         //隐藏关卡条的粒子和回合数
-        MonoSingleton<PlayerTrigger>.Instance.ShowOrHide(true);
-        MonoSingleton<Player>.Instance.Info();
-        MonoSingleton<Player>.Instance.gogo = false;
-        MonoSingleton<Player>.Instance.GameYes = true;
+        PlayerTrigger.Instance.ShowOrHide(true);
+        Player.Instance.Info();
+        Player.Instance.gogo = false;
+        Player.Instance.GameYes = true;
     }
     private void Update()
     {
@@ -398,7 +398,7 @@ public class ResultLayer : BaseLayer
     public void ShowTeachUI()
     {
         UIPool._instance.RestoreUpAnima();
-        MonoSingleton<SoundManager>.Instance.Play(SoundId.Btn);
+        SoundManager.Instance.Play(SoundId.Btn);
         TeachUIshow.SetActive(true);
     }
      /// <summary>
@@ -406,7 +406,7 @@ public class ResultLayer : BaseLayer
     /// </summary>
     public void CloseTeachUI()
     {
-        MonoSingleton<SoundManager>.Instance.Play(SoundId.Btn);
+        SoundManager.Instance.Play(SoundId.Btn);
         TeachUIshow.SetActive(false);
     }
     /// <summary>
@@ -421,33 +421,33 @@ public class ResultLayer : BaseLayer
         ChangeWaterColor.Instance.ChangePoint(true);
         ChangeWaterColor.Instance.ChangeColor();
         CubePool._instance.transform.position = startV3;
-        MonoSingleton<Player>.Instance.cube.position = startV3;
-        MonoSingleton<Player>.Instance.RestorePool();
+        Player.Instance.cube.position = startV3;
+        Player.Instance.RestorePool();
 
         if (btn.gameObject.name == "BackMainBtn")
         {
             // Going back to the menu sets the current level to the highest level reached.
             AppData.Instance.lvId = AppData.Instance.lvIdMax;
 
-            MonoSingleton<SoundManager>.Instance.Play(SoundId.Btn);
-            MonoSingleton<UIMgr>.Instance.ShowLayer(LayerId.LayerMain);
+            SoundManager.Instance.Play(SoundId.Btn);
+            UIMgr.Instance.ShowLayer(LayerId.LayerMain);
             // Disabling the back button after a click stops a second click from running the same
             // switch again; OnEnable turns it back on.
             BackMainBtn.enabled = false;
-            MonoSingleton<Player>.Instance.OnAgain(true);
-            MonoSingleton<UIMgr>.Instance.ShowDiamondInfo(true);
+            Player.Instance.OnAgain(true);
+            UIMgr.Instance.ShowDiamondInfo(true);
         }
         if (btn.gameObject.name == "NextPassBtn")
         {
             SDKTool._instan.FirebaseStatistics(7); //下一关
             AppData.Instance.lvId = AppData.Instance.lvIdMax;
-            MonoSingleton<SoundManager>.Instance.Play(SoundId.Btn);
-            MonoSingleton<UIMgr>.Instance.HideLayer(LayerId.ResultLayer);
+            SoundManager.Instance.Play(SoundId.Btn);
+            UIMgr.Instance.HideLayer(LayerId.ResultLayer);
             BackMainBtn.enabled = false;
-            MonoSingleton<Player>.Instance.OnAgain(true);
-            MonoSingleton<UIMgr>.Instance.ShowDiamondInfo(false);
+            Player.Instance.OnAgain(true);
+            UIMgr.Instance.ShowDiamondInfo(false);
             MainLayer.Instance.StartGame(true);
-            MonoSingleton<UIMgr>.Instance.StatGame();
+            UIMgr.Instance.StatGame();
         }
         if (btn.gameObject.name == "RestartBtn")
         {
@@ -456,7 +456,7 @@ public class ResultLayer : BaseLayer
             // counters back one to replay the level just won.
             if (AppData.Instance.lvIdMax != 0)
             {
-                if (MonoSingleton<UIMgr>.Instance.SuccessGame)
+                if (UIMgr.Instance.SuccessGame)
                 {
                     AppData.Instance.lvId = AppData.Instance.lvIdMax - 1;
                     AppData.Instance.m_lvId--;
@@ -469,17 +469,17 @@ public class ResultLayer : BaseLayer
                 AppData.Instance.lvId = 0;
             }
             
-            MonoSingleton<SoundManager>.Instance.Play(SoundId.Btn);
-            MonoSingleton<UIMgr>.Instance.HideLayer(LayerId.ResultLayer);
+            SoundManager.Instance.Play(SoundId.Btn);
+            UIMgr.Instance.HideLayer(LayerId.ResultLayer);
             BackMainBtn.enabled = false;
-            MonoSingleton<Player>.Instance.OnAgain(true);
-            MonoSingleton<UIMgr>.Instance.ShowDiamondInfo(false);
+            Player.Instance.OnAgain(true);
+            UIMgr.Instance.ShowDiamondInfo(false);
             MainLayer.Instance.StartGame(true);
-            MonoSingleton<UIMgr>.Instance.StatGame();
+            UIMgr.Instance.StatGame();
         }
         // The win flag is cleared after every click, so a later retry does not step the level back
         // again.
-        MonoSingleton<UIMgr>.Instance.SuccessGame = false;
+        UIMgr.Instance.SuccessGame = false;
     }
 
 }

@@ -141,8 +141,8 @@ public class RunIngLayer : BaseLayer
     }
     public override void OnShow(object obj)
 	{
-		MonoSingleton<UserData>.Instance.isBoss = false;
-		MonoSingleton<Player>.Instance.isDeath = false;
+		UserData.Instance.isBoss = false;
+		Player.Instance.isDeath = false;
 		showTimer = 0;
 		isMove = false;
 		teachTip.SetActive(false);
@@ -159,7 +159,7 @@ public class RunIngLayer : BaseLayer
 		gamgeSliderInfo.nowLv.text=(AppData.Instance.m_lvId + 1).ToString();
 		gamgeSliderInfo.nextLv.text=(AppData.Instance.m_lvId + 2).ToString();
 
-        GameLvConfig _config = MonoSingleton<ConfigManager>.Instance.gameLvConfig;
+        GameLvConfig _config = ConfigManager.Instance.gameLvConfig;
 		lvNum = _config.GetInfo(AppData.Instance.lvId).LvNum;
 		// Integer division: 380 / lvNum is truncated before it becomes a float, so with lvNum 3
 		// the spacing is 126, not 126.67. lvNum of zero throws here.
@@ -294,7 +294,7 @@ public class RunIngLayer : BaseLayer
             if(time2==0 && time1== 25)
             {
                 time2 = 1;
-                MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.VO_3);
+                SoundManager.Instance.Play(Enums.SoundId.VO_3);
             }
             if(time1%85==0)
             {
@@ -302,12 +302,12 @@ public class RunIngLayer : BaseLayer
                 if(time2==2)
                 {
                     time1 = 25;
-                    MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.VO_2);
+                    SoundManager.Instance.Play(Enums.SoundId.VO_2);
                 }
                 if (time2 == 3)
                 {
                     time1 = 0;
-                    MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.VO_Go);
+                    SoundManager.Instance.Play(Enums.SoundId.VO_Go);
                     time2 = 0;
                     changeTime = false;
 
@@ -327,7 +327,7 @@ public class RunIngLayer : BaseLayer
 			// Once the game is over the bar is forced full, whatever the pool counts are.
 			sliderValue = 1f;
 		}
-        MonoSingleton<UIMgr>.Instance.sliderValue = sliderValue;
+        UIMgr.Instance.sliderValue = sliderValue;
         gamgeSliderInfo.imgSlider.fillAmount = sliderValue;
             
 
@@ -367,20 +367,20 @@ public class RunIngLayer : BaseLayer
         changeTime = true;
         // Control goes back to the player only after the Go321 clip finishes, and the
         // invincibility window starts at that point.
-        StartCoroutine(MonoSingleton<UIMgr>.Instance.AnimBack(go321, "Go321", () =>
+        StartCoroutine(UIMgr.Instance.AnimBack(go321, "Go321", () =>
         {
-            MonoSingleton<Player>.Instance.isDeath = false;
+            Player.Instance.isDeath = false;
             // Sets the revive count to zero so this run cannot revive again.
-            MonoSingleton<UIMgr>.Instance.rebornNum = 0;
-            MonoSingleton<Player>.Instance.countDownBool = true;
-            MonoSingleton<Player>.Instance.shooting = true;
-            MonoSingleton<Player>.Instance.gogo = true;
-            MonoSingleton<Player>.Instance.startGame = true;
-            MonoSingleton<PlayerTrigger>.Instance.ShowOrHide(true);
-            MonoSingleton<Player>.Instance.playerEffects.weiQiList[0].SetActive(true);
-			MonoSingleton<Player>.Instance.playerEffects.weiQiList[1].SetActive(true);
+            UIMgr.Instance.rebornNum = 0;
+            Player.Instance.countDownBool = true;
+            Player.Instance.shooting = true;
+            Player.Instance.gogo = true;
+            Player.Instance.startGame = true;
+            PlayerTrigger.Instance.ShowOrHide(true);
+            Player.Instance.playerEffects.weiQiList[0].SetActive(true);
+			Player.Instance.playerEffects.weiQiList[1].SetActive(true);
 			invincibleBool = true;
-			MonoSingleton<PlayerTrigger>.Instance.zhaozi.SetActive(true);
+			PlayerTrigger.Instance.zhaozi.SetActive(true);
 			go321.gameObject.SetActive(false);
             bg.SetActive(false);
 
@@ -436,7 +436,7 @@ public class RunIngLayer : BaseLayer
 
 				StartCoroutine(UIOutSound(2.2f));
 
-				StartCoroutine(MonoSingleton<UIMgr>.Instance.AnimBack(tipsAnim,"TipsAnimBossIn", () =>{
+				StartCoroutine(UIMgr.Instance.AnimBack(tipsAnim,"TipsAnimBossIn", () =>{
 					tipAnima.gameObject.SetActive(false);
 				}));
 			}
@@ -456,7 +456,7 @@ public class RunIngLayer : BaseLayer
 	IEnumerator UIOutSound(float time0)
 	{
 		yield return new WaitForSeconds(time0);
-		MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.UiOut);
+		SoundManager.Instance.Play(Enums.SoundId.UiOut);
 	}
 
 	/// <summary>
@@ -471,13 +471,13 @@ public class RunIngLayer : BaseLayer
 			// it reaches zero the result screen opens.
 			if(countDown1 %60 ==0)
 			{
-				MonoSingleton<SoundManager>.Instance.Play(Enums.SoundId.countDown);
+				SoundManager.Instance.Play(Enums.SoundId.countDown);
 				countDown2--;
 				countDownText.text = countDown2.ToString();
 				if(countDown2 <=0)
 				{
 					againBtn.SetActive(false);
-					MonoSingleton<UIMgr>.Instance.ShowLayer(Enums.LayerId.ResultLayer);
+					UIMgr.Instance.ShowLayer(Enums.LayerId.ResultLayer);
 				}
 			}
 
@@ -510,7 +510,7 @@ public class RunIngLayer : BaseLayer
 			// invincibleTime is used up.
 			if(invincibleTime2 %30 ==0)
 			{
-				MonoSingleton<PlayerTrigger>.Instance.hitChangeColor.ChangeBool();
+				PlayerTrigger.Instance.hitChangeColor.ChangeBool();
 			}
 
 			if (invincibleTime2 %60 ==0)
@@ -523,9 +523,9 @@ public class RunIngLayer : BaseLayer
 				{
 					invincibleTime2 = 0;
 					invincibleTime3 = 0;
-					MonoSingleton<Player>.Instance.playerObj.GetComponent<BoxCollider>().enabled = true ;
+					Player.Instance.playerObj.GetComponent<BoxCollider>().enabled = true ;
 					invincibleBool = false ;
-					MonoSingleton<PlayerTrigger>.Instance.zhaozi.SetActive( false);
+					PlayerTrigger.Instance.zhaozi.SetActive( false);
 				}
 			}
 		}
@@ -542,7 +542,7 @@ public class RunIngLayer : BaseLayer
 		else
 		{
 			bossSliderInfo.bossSliderAnim.Play("GamgeSliderInfoOut");
-			StartCoroutine(MonoSingleton<UIMgr>.Instance.AnimBack(bossSliderInfo.bossSliderAnim, "GamgeSliderInfoOut", () =>{
+			StartCoroutine(UIMgr.Instance.AnimBack(bossSliderInfo.bossSliderAnim, "GamgeSliderInfoOut", () =>{
 				Debug.Log("播放完了....");
 				bossSliderInfo.obj.SetActive(false);
 				gamgeSliderInfo.infoAnim.Play("GamgeSliderInfoIn");

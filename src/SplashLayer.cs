@@ -37,8 +37,8 @@ public class SplashLayer : BaseLayer
 		}
 		AsyncOperation async = SceneManager.LoadSceneAsync("Game");
 		yield return async;
-		MonoSingleton<UIMgr>.Instance.ShowLayer(Enums.LayerId.LayerMain);
-		MonoSingleton<UIMgr>.Instance.ShowDiamondInfo( true);
+		UIMgr.Instance.ShowLayer(Enums.LayerId.LayerMain);
+		UIMgr.Instance.ShowDiamondInfo( true);
 
 	}
 

@@ -87,7 +87,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 
 	public void OpenSetDlg()
     {
-		MonoSingleton<SoundManager>.Instance.Play(SoundId.Btn);
+		SoundManager.Instance.Play(SoundId.Btn);
 		ShowDlg(DlgId.DlgSet);
     }
 
@@ -343,11 +343,11 @@ public class UIMgr : MonoSingleton<UIMgr>
 	{
 		boosHit = 0;
 		yield return new WaitForSeconds(1f);
-		MonoSingleton<Player>.Instance.moveStep = 0;
+		Player.Instance.moveStep = 0;
 		ShowDiamondInfo( false);
 		ShowLayer(LayerId.LayerRunIng);
-		MonoSingleton<Player>.Instance.moveBool = true;
-		MonoSingleton<Player>.Instance.rotationBoolUp = true;
+		Player.Instance.moveBool = true;
+		Player.Instance.rotationBoolUp = true;
 		PlayTakeOff();
 	}
 
@@ -361,7 +361,7 @@ public class UIMgr : MonoSingleton<UIMgr>
 	IEnumerator timeOut()
 	{
 		yield return new WaitForSeconds(0.5f);
-		MonoSingleton<SoundManager>.Instance.Play(SoundId.TakeOff);
+		SoundManager.Instance.Play(SoundId.TakeOff);
 	}
 
 	
