@@ -80,12 +80,9 @@ public class ResultLayer : BaseLayer
         UIMgr.Instance.ChangeCoinNum(UIMgr.Instance.getCoinNum);
         // Splits the round's coins into three digit labels, e.g. 357 gives 3, 5 and 7. Only three
         // digits are shown, so 1234 shows 12 in the hundreds label.
-        int num_baiwei_int = UIMgr.Instance.getCoinNum / 100;
-        int num_shiwei_int = (UIMgr.Instance.getCoinNum % 100) / 10; ;
-        int num_gewei_int = UIMgr.Instance.getCoinNum % 10;
-        num_baiwei.text = (num_baiwei_int).ToString();
-        num_shiwei.text = (num_shiwei_int).ToString();
-        num_gewei.text = (num_gewei_int).ToString();
+        num_baiwei.text = (UIMgr.Instance.getCoinNum / 100).ToString();
+        num_shiwei.text = (UIMgr.Instance.getCoinNum % 100 / 10).ToString();
+        num_gewei.text = (UIMgr.Instance.getCoinNum % 10).ToString();
         // Clears the round's coin count after it is shown and added, so opening this screen again
         // does not add it twice.
         UIMgr.Instance.getCoinNum = 0;

@@ -159,15 +159,14 @@ public class RunIngLayer : BaseLayer
 		gamgeSliderInfo.nowLv.text=(AppData.Instance.m_lvId + 1).ToString();
 		gamgeSliderInfo.nextLv.text=(AppData.Instance.m_lvId + 2).ToString();
 
-        GameLvConfig _config = ConfigManager.Instance.gameLvConfig;
-		lvNum = _config.GetInfo(AppData.Instance.lvId).LvNum;
+		lvNum = ConfigManager.Instance.gameLvConfig.GetInfo(AppData.Instance.lvId).LvNum;
 		// Integer division: 380 / lvNum is truncated before it becomes a float, so with lvNum 3
 		// the spacing is 126, not 126.67. lvNum of zero throws here.
 		_d = 380 / lvNum;
 		InitSlider();
 		sliderValue = 1f;
 		// Each sub-level owns an equal share of the full bar; with lvNum 4, average is 0.25.
-		average = sliderValue / (float)lvNum;
+		average = sliderValue / lvNum;
 		gamgeSliderInfo.infoAnim.Play("GamgeSliderInfoIn");
 		gameOverBool = false;
 
@@ -223,13 +222,11 @@ public class RunIngLayer : BaseLayer
 		}
 		if (lvNum> 1)
 		{
-			float j = 0f;
 			// lvNum sub-levels need lvNum-1 dividers, placed at _d, 2*_d and so on. hangGangList
 			// must hold at least lvNum-1 entries.
 			for (int i = 0; i < lvNum-1; i++)
 			{
-				j = (i + 1) * _d;
-				gamgeSliderInfo.hangGangList[i].localPosition = new Vector3(j, 1.2f, 0f);
+				gamgeSliderInfo.hangGangList[i].localPosition = new Vector3((i + 1) * _d, 1.2f, 0f);
 				gamgeSliderInfo.hangGangList[i].gameObject.SetActive(true);
 			}
 		}
@@ -396,31 +393,31 @@ public class RunIngLayer : BaseLayer
     /// </summary>
     public void ShowTipsAnim(bool show, int index=0)
 	{
-		int x =0;
-		int y = 0;
-		// x picks the background sprite and y picks the text sprite. For cases 1 and 2 the
+		int bgIndex = 0;
+		int tipIndex = 0;
+		// bgIndex picks the background sprite and tipIndex picks the text sprite. For cases 1 and 2 the
 		// background follows ChangeWaterColor.id1, which must be a valid index into tipsSpriteBG.
 		switch (index)
 		{
 			case 0:
-				x = 2;
-				y = 0;
+				bgIndex = 2;
+				tipIndex = 0;
 				break;
 			case 1:
-				x = ChangeWaterColor.Instance.id1;
-				y = 1;
+				bgIndex = ChangeWaterColor.Instance.id1;
+				tipIndex = 1;
 				break;
 			case 2:
-				x = ChangeWaterColor.Instance.id1;
-				y = 2;
+				bgIndex = ChangeWaterColor.Instance.id1;
+				tipIndex = 2;
 				break;
 			case 3:
-				x = 4;
-				y = 3;
+				bgIndex = 4;
+				tipIndex = 3;
 				break;
 		}
-		tipsBg.sprite = tipsSpriteBG[x];
-		tipsImg.sprite = tipsSpriteList[y];
+		tipsBg.sprite = tipsSpriteBG[bgIndex];
+		tipsImg.sprite = tipsSpriteList[tipIndex];
 		tipsImg.SetNativeSize();
 		if (show)
 		{
@@ -453,9 +450,9 @@ public class RunIngLayer : BaseLayer
 			tipsAnim.gameObject.SetActive(false);
 		}
 	}
-	IEnumerator UIOutSound(float time0)
+	IEnumerator UIOutSound(float delay)
 	{
-		yield return new WaitForSeconds(time0);
+		yield return new WaitForSeconds(delay);
 		SoundManager.Instance.Play(Enums.SoundId.UiOut);
 	}
 
@@ -572,11 +569,11 @@ public class RunIngLayer : BaseLayer
 		index3 = Random.Range(2, 4);
 		if(index3== 2)
 		{
-			UIItem uiTip = UIPool._instance.Create(index3, tipsInfo.leftRihtList[0]);
+			UIPool._instance.Create(index3, tipsInfo.leftRihtList[0]);
 		}
 		else
 		{
-			UIItem uiTip = UIPool._instance.Create(index3, tipsInfo.leftRihtList[1]);
+			UIPool._instance.Create(index3, tipsInfo.leftRihtList[1]);
 		}
 	}
 

@@ -13,25 +13,25 @@ public class SplashLayer : BaseLayer
 	public override void OnShow(object obj)
 	{
 		base.OnShow(obj);
-		StartCoroutine(WaitForSeconds());
+		StartCoroutine(WaitForLoad());
 	}
 
-	IEnumerator WaitForSeconds()
+	IEnumerator WaitForLoad()
 	{
-		float _timer = 0;
-		int _timer2 = 0;
+		float timer = 0;
+		int percent = 0;
 		// Waits at least one second even if loading finishes sooner. The bar follows elapsed time,
 		// not loadPercent.
-		while (ResourceManager.Instance.loadPercent < 1f || _timer < 1f)
+		while (ResourceManager.Instance.loadPercent < 1f || timer < 1f)
 		{
-			_timer += Time.deltaTime;
-			loadSlider.value = _timer;
-			_timer2 = (int)(System.Math.Round(_timer, 2)*100);
+			timer += Time.deltaTime;
+			loadSlider.value = timer;
+			percent = (int)(System.Math.Round(timer, 2)*100);
 			// The percent text stops updating at or after 1 second, so it never shows more than
 			// 100.
-			if (_timer < 1)
+			if (timer < 1)
 			{
-				loadSliderText.text = _timer2 + "%";
+				loadSliderText.text = percent + "%";
 			}
 			yield return null;
 		}
