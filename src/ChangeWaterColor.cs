@@ -135,8 +135,8 @@ public class ChangeWaterColor : MonoBehaviour
         // endPoint's x and z with y forced to 0.
         if (startBool)
         {
-            transform.localPosition = new Vector3(0f, 0f, 0f);
-            transform.rotation = Quaternion.Euler(0f, 0f, 0f);
+            transform.localPosition = Vector3.zero;
+            transform.rotation = Quaternion.identity;
         }
         else
         {

@@ -29,8 +29,8 @@ public class CoinPool : BaseBehavior {
 	public Camera MainCamera;
 
 	Vector3 position = Vector3.zero;
-	Vector3 scale    = new Vector3 (1f, 1f, 1f);
-	Vector3 scale2   = new Vector3 (1f, 1f, 1f);
+	Vector3 scale    = Vector3.one;
+	Vector3 scale2   = Vector3.one;
 
 	// Use this for initialization
 	protected override void OnInitFirst () {
@@ -135,7 +135,7 @@ public class CoinPool : BaseBehavior {
 					isScaleCoin = true;
 					Sequence seq = DOTween.Sequence ();
 					seq.Append (targetPos.transform.DOScale (new Vector3 (1.2f, 1.2f, 1.2f), 0.1f));
-					seq.Append (targetPos.transform.DOScale (new Vector3 (1f, 1f, 1f), 0.1f));
+					seq.Append (targetPos.transform.DOScale (Vector3.one, 0.1f));
 					seq.AppendCallback (() => {
 						isScaleCoin = false;
 						// isAdd false animates a coin without adding it to the score.
@@ -148,7 +148,7 @@ public class CoinPool : BaseBehavior {
 					});
 				}
 				obj.transform.parent        = null;
-				obj.transform.localScale    = new Vector3 (1f, 1f, 1f);
+				obj.transform.localScale    = Vector3.one;
 				t.Kill ();
 				obj.transform.localRotation = Quaternion.identity;
 				obj.restore ();

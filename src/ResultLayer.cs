@@ -208,7 +208,7 @@ public class ResultLayer : BaseLayer
                 // Slot 1 holds the current level and is drawn full size; the others are 0.8.
                 if(i==1)
                 {
-                    Lv_shows[i].transform.localScale = new Vector3(1f, 1f, 1f);
+                    Lv_shows[i].transform.localScale = Vector3.one;
                 }
                 else
                 {
@@ -310,7 +310,7 @@ public class ResultLayer : BaseLayer
             {
                 if(i==1)
                 {
-                    Lv_shows[i].transform.localScale = new Vector3(1f, 1f, 1f);
+                    Lv_shows[i].transform.localScale = Vector3.one;
                 }
                 else
                 {
@@ -319,7 +319,7 @@ public class ResultLayer : BaseLayer
             }
             bool isScaleCoin = false;
             Vector3[] go = new Vector3[2];
-            go[0] = new Vector3(0, 0, 0);
+            go[0] = Vector3.zero;
             go[1] = new Vector3(-131, 0, 0);
             // Slides the strip 131 units left in 0.2 s, then shrinks slot 1 and grows slot 2 so
             // the highlight follows the slide.
@@ -331,7 +331,7 @@ public class ResultLayer : BaseLayer
                     isScaleCoin = true;
                     Sequence transSeq = DOTween.Sequence();
                     transSeq.Append(Lv_shows[1].transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.1f));
-                    transSeq.Append(Lv_shows[2].transform.DOScale(new Vector3(1f, 1f, 1f), 0.1f));
+                    transSeq.Append(Lv_shows[2].transform.DOScale(Vector3.one, 0.1f));
                     transSeq.AppendCallback(() => { isScaleCoin = false; });
                 }
             }).SetAutoKill(true);
