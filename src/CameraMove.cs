@@ -58,16 +58,16 @@ public class CameraMove : MonoBehaviour
 			if ((_shakeTime + _shakeCD < Time.time) && (_shakeCount > 0))
 			{
 				_shakeCount--;
-				float offect = UnityEngine.Random.Range(-0.1f, 0.1f);
+				float offset = UnityEngine.Random.Range(-0.1f, 0.1f);
 				// The shake stops when the count reaches 1, not 0, so Range(5, 6) gives three
 				// random offsets and then one reset to the base position.
 				if (_shakeCount == 1)
 				{
-					offect = 0f;
+					offset = 0f;
 					_isShake = false;
 				}
 				_shakeTime = Time.time;
-				transform.localPosition = _currentPosition + offect * Vector3.one;
+				transform.localPosition = _currentPosition + offset * Vector3.one;
 			}
 	}
 }

@@ -31,7 +31,7 @@ public class CubeItem : Pooled_BehaviorUnit
     [Header("刚体")]
     public Rigidbody cubeRigidbody;
 
-    Vector3 vf;
+    Vector3 burstDir;
     float step;
     public int cubeId;
 
@@ -76,7 +76,7 @@ public class CubeItem : Pooled_BehaviorUnit
     // Update is called once per frame
     protected override void OnUpdate()
     {
-        // Burst motion: physics is turned off and the cube is moved by hand along vf, faster each
+        // Burst motion: physics is turned off and the cube is moved by hand along burstDir, faster each
         // frame.
         if (boolMove && !ground)
         {
@@ -84,7 +84,7 @@ public class CubeItem : Pooled_BehaviorUnit
             cubeRigidbody.isKinematic = true;
             time1++;
             speed += 0.2f;
-            transform.Translate(vf * speed);
+            transform.Translate(burstDir * speed);
             // After 100 frames the cube is returned to the pool with isNoCreate set, so no coins
             // are spawned.
             if(time1 % 100 == 0)
@@ -210,12 +210,12 @@ public class CubeItem : Pooled_BehaviorUnit
         speed = 0;
         time1 = 0;
         ground = false;
-        float index1 = UnityEngine.Random.Range(-1f, 1f);
-        float index2 = UnityEngine.Random.Range(-1f, 1f);
-        float index3 = UnityEngine.Random.Range(-1f, 1f);
-        // index1 is used for both x and z, so the drift is along a diagonal; index3 and step are
+        float dx = UnityEngine.Random.Range(-1f, 1f);
+        float dy = UnityEngine.Random.Range(-1f, 1f);
+        float dz = UnityEngine.Random.Range(-1f, 1f);
+        // dx is used for both x and z, so the drift is along a diagonal; dz and step are
         // not used in the shown code.
-        vf = new Vector3(index1, index2, index1);
+        burstDir = new Vector3(dx, dy, dx);
         step = UnityEngine.Random.Range(0.01f, 0.1f);
         colorId2 = 0;
         _yesArtillery = yesArtillery;
@@ -306,15 +306,15 @@ public class CubeItem : Pooled_BehaviorUnit
     public void HieSeMove(bool zhengfu)
     {
         hitChangeColor.ChangeBool();        //车会抖动的效果.
-        desd = 0.5f;
+        moveLeft = 0.5f;
         move = true;
         if (zhengfu)
         {
-            vv = new Vector3(1f, 0f, 0f);
+            moveDir = new Vector3(1f, 0f, 0f);
         }
         else
         {
-            vv = new Vector3(-1f, 0f, 0f);
+            moveDir = new Vector3(-1f, 0f, 0f);
         }
 		// Each hit costs one point of health; at 0 or below the cube bursts and returns to the
 		// pool.
@@ -328,20 +328,20 @@ public class CubeItem : Pooled_BehaviorUnit
 			restore();
         }
     }
-    float desd = 0.5f;
-    Vector3 vv = new Vector3(-1f, 0f, 0f);
+    float moveLeft = 0.5f;
+    Vector3 moveDir = new Vector3(-1f, 0f, 0f);
     void HieSeMove2()
     {
         if (move)
         {
             // 0.5 in steps of 0.05 gives about 10 frames of movement at 0.05 units each, a shift
             // of roughly 0.5 units.
-            desd -= 0.05f;
-            if (desd <= 0)
+            moveLeft -= 0.05f;
+            if (moveLeft <= 0)
             {
                 move = false;
             }
-            cubeObj0.transform.Translate(vv * 0.05f, Space.Self);
+            cubeObj0.transform.Translate(moveDir * 0.05f, Space.Self);
         }
     }
 }

@@ -317,22 +317,22 @@ public class ResultLayer : BaseLayer
                     Lv_shows[i].transform.localScale = new Vector3(0.8f, 0.8f, 0.8f); 
                 }
             }
-            bool isScaleCoin = false;
-            Vector3[] go = new Vector3[2];
-            go[0] = Vector3.zero;
-            go[1] = new Vector3(-131, 0, 0);
+            bool isScaling = false;
+            Vector3[] points = new Vector3[2];
+            points[0] = Vector3.zero;
+            points[1] = new Vector3(-131, 0, 0);
             // Slides the strip 131 units left in 0.2 s, then shrinks slot 1 and grows slot 2 so
             // the highlight follows the slide.
-            Tweener tweenPath = _Lv_pos.DOLocalPath(go, 0.2f, PathType.Linear, PathMode.Full3D, 10).OnComplete(() =>
+            Tweener tweenPath = _Lv_pos.DOLocalPath(points, 0.2f, PathType.Linear, PathMode.Full3D, 10).OnComplete(() =>
             {
                 // The flag stops a second scale sequence from starting while one is still running.
-                if (!isScaleCoin)
+                if (!isScaling)
                 {
-                    isScaleCoin = true;
+                    isScaling = true;
                     Sequence transSeq = DOTween.Sequence();
                     transSeq.Append(Lv_shows[1].transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.1f));
                     transSeq.Append(Lv_shows[2].transform.DOScale(Vector3.one, 0.1f));
-                    transSeq.AppendCallback(() => { isScaleCoin = false; });
+                    transSeq.AppendCallback(() => { isScaling = false; });
                 }
             }).SetAutoKill(true);
             tweenPath.SetEase(Ease.Linear);

@@ -313,11 +313,11 @@ public class UIMgr : MonoSingleton<UIMgr>
 	/// Polls once a frame until the clip has stopped, then runs act. If the clip never plays, act
 	/// runs at once.
 	/// </summary>
-	public IEnumerator AnimBack(Animation anin, string animName, System.Action act = null)
+	public IEnumerator AnimBack(Animation anim, string animName, System.Action act = null)
 	{
 		while (true)
 		{
-			if (anin.IsPlaying(animName))
+			if (anim.IsPlaying(animName))
 			{
 				yield return null;
 			}
