@@ -67,7 +67,7 @@ public class ResultLayer : BaseLayer
         upTeachUI.SetActive(false);
         if (AppData.Instance.teachTimes ==1)
         {
-            SDKTool._instan.FirebaseStatistics(0);   //教程玩到通关模块
+            SDKTool._instance.FirebaseStatistics(0);   //教程玩到通关模块
             upTeachUI.SetActive(true);
         }
 
@@ -357,7 +357,7 @@ public class ResultLayer : BaseLayer
                 }
             }
         }
-        SDKTool._instan.FirebaseStatistics(4);  //关卡打开次数
+        SDKTool._instance.FirebaseStatistics(4);  //关卡打开次数
     }
 
     public override void OnShow(object obj)
@@ -436,7 +436,7 @@ public class ResultLayer : BaseLayer
         }
         if (btn.gameObject.name == "NextPassBtn")
         {
-            SDKTool._instan.FirebaseStatistics(7); //下一关
+            SDKTool._instance.FirebaseStatistics(7); //下一关
             AppData.Instance.lvId = AppData.Instance.lvIdMax;
             SoundManager.Instance.Play(SoundId.Btn);
             UIMgr.Instance.HideLayer(LayerId.ResultLayer);
@@ -448,7 +448,7 @@ public class ResultLayer : BaseLayer
         }
         if (btn.gameObject.name == "RestartBtn")
         {
-            SDKTool._instan.FirebaseStatistics(8);  //重来
+            SDKTool._instance.FirebaseStatistics(8);  //重来
             // After a win the highest level has already moved forward, so a retry steps both level
             // counters back one to replay the level just won.
             if (AppData.Instance.lvIdMax != 0)

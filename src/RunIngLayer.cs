@@ -345,7 +345,7 @@ public class RunIngLayer : BaseLayer
 	{
         if (btn.gameObject.name == "AgainBtn")
         {
-			SDKTool._instan.FirebaseStatistics(3);
+			SDKTool._instance.FirebaseStatistics(3);
 			fuhuoAnim.Play("TipsAnimOut");
 			againBtn.SetActive(false);
             ShowGo321Anim();
@@ -486,7 +486,7 @@ public class RunIngLayer : BaseLayer
 	/// </summary>
 	public void ShowAgainBtn()
 	{
-		SDKTool._instan.FirebaseStatistics(2);
+		SDKTool._instance.FirebaseStatistics(2);
 		bg.SetActive(true);
 		// Reset so that a second call restarts the countdown from countDownNum.
 		countDown2 = countDownNum;

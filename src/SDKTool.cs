@@ -6,11 +6,11 @@ using UnityEngine;
 /// </summary>
 public class SDKTool : MonoBehaviour
 {
-	public static SDKTool _instan;
+	public static SDKTool _instance;
 
 	private void Awake()
 	{
-		_instan = this;
+		_instance = this;
 	}
 
 	public void FirebaseStatistics(int id)
