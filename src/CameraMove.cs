@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// 注释：游戏开始相机抖动的方向
+// 游戏开始相机抖动的方向
 public class CameraMove : MonoBehaviour
 {
 

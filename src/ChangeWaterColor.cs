@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-// 注释：水的颜色变化
+// 水的颜色变化
 public class ChangeWaterColor : MonoBehaviour
 {
     /// <summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of ../shared/JOBS.md, reached as the game reaches it.</summary>
+/// <summary>One test for each thing the game does, reached as the game reaches it.</summary>
 public class JobTests : Scene
 {
 	[Fact]
