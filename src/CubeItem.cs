@@ -76,8 +76,8 @@ public class CubeItem : Pooled_BehaviorUnit
     // Update is called once per frame
     protected override void OnUpdate()
     {
-        // Burst motion: physics is turned off and the cube is moved by hand along burstDir, faster each
-        // frame.
+        // Burst motion: physics is turned off and the cube is moved by hand along burstDir, faster
+        // each frame.
         if (boolMove && !ground)
         {
             cubeRigidbody.useGravity = false;

@@ -395,7 +395,7 @@ public class RunIngLayer : BaseLayer
 	{
 		int bgIndex = 0;
 		int tipIndex = 0;
-		// bgIndex picks the background sprite and tipIndex picks the text sprite. For cases 1 and 2 the
+		// bgIndex picks the background sprite and tipIndex the text sprite. For cases 1 and 2 the
 		// background follows ChangeWaterColor.id1, which must be a valid index into tipsSpriteBG.
 		switch (index)
 		{
